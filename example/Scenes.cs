@@ -215,7 +215,7 @@ public static class Scenes
 				markers.GetChild(m).GetComponent<MarkerBihaviour>().tNext = markers.GetChild(m + 1);
 		}
 
-		var water = Obj("Water", null, 1000, 0, 480);
+		var water = Obj("Water", null, 1000, 0, 450);
 		water.AddComponent<WaterTriggerLose>();
 		var pond = water.AddComponent<Collider>();
 		pond.isTrigger = true;

@@ -23,7 +23,9 @@ public class GameController : MonoBehaviour {
 		textMoney.text=currLavelMoney.ToString();
 	}
 	public void Pay (){
+		AddMoney(MagazinController.instance.purchases[MagazinController.iterBus].ridePrice);
 	}
 	public void Crash(){
+		AddMoney(-crashPrice);
 	}
 }

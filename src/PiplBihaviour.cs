@@ -87,10 +87,11 @@ public class PiplBihaviour : MonoBehaviour {
                         // y is dropped so the passenger turns without tilting.
                         transform.forward = new Vector3(dir.x, 0, dir.z);
                         rig.velocity = transform.forward * 3;
-                        // Within 3 units of the door, the station's RemovePiple is called and the
-                        // wait timer resets.
+                        // Within 3 units of the door, the passenger pays, the station's RemovePiple
+                        // is called and the wait timer resets.
                         if (dir.magnitude < 3)
                         {
+                            GameController.instance.Pay();
                             sttn.RemovePiple(this);
                             timeWake = 0;
                         }
@@ -110,7 +111,6 @@ public class PiplBihaviour : MonoBehaviour {
                 }
                 break;
             case State.exitBus:
-                CheckObstacles();
                 Move();
                 break;
         }
@@ -229,6 +229,7 @@ public class PiplBihaviour : MonoBehaviour {
             this.gameObject.SetActive(true);
             myState = State.exitBus;
             StartCoroutine(CheckVisible());
+            StartCoroutine(CheckObstacles());
             anim.SetInteger("bihaviour", 3);
             SetTarget();
             return true;

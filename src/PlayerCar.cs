@@ -159,7 +159,11 @@ public class PlayerCar : MonoBehaviour
 
     void AwaitRotate()
     {
-
+        if (Time.time < badRotationTime) return;
+        // Still on its side: stood back on its wheels on its heading.
+        if (transform.right.y > .8f || transform.right.y < -.8f)
+            transform.rotation = Quaternion.LookRotation(new Vector3(transform.forward.x, 0, transform.forward.z));
+        badRotationTime = -10;
     }
 
     //на случай автокатастроф
@@ -203,7 +207,7 @@ public class PlayerCar : MonoBehaviour
         }
     }
 
-    //выход из автобуса при окончании трассы
+    //выход пассажиров на остановке, итоги при окончании трассы
     public void ExitBus()
     {
         // Results are counted and saved only once per station, even if ExitBus is called again at
@@ -230,8 +234,8 @@ public class PlayerCar : MonoBehaviour
                 }
                 
                 gGame.instance.flag = true;
-                StartCoroutine(PassengersExit());
             }
+            StartCoroutine(PassengersExit());
         }
     }
 
