@@ -1,5 +1,6 @@
 // The two scenes, built in code: the objects, components, field values and button listeners that the scene
 // files would hold. Art is blank: materials named for their colour, a blank texture.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -198,6 +199,8 @@ public static class Scenes
 				var station = Obj("Station" + s, level.transform, x + 6, 0, z).AddComponent<BasSttnBih>();
 				// Its up is the way the door faces when the bus stands at its stop.
 				station.transform.rotation = Quaternion.Euler(0, 0, -90);
+				// A serialized list, empty rather than null, as Unity loads it.
+				station.listPiple = new List<PiplBihaviour>();
 				var trigger = station.gameObject.AddComponent<Collider>();
 				trigger.isTrigger = true;
 				trigger.radius = 8;
