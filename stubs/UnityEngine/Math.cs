@@ -41,8 +41,6 @@ namespace UnityEngine
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
-
 		internal N.Vector3 Num => new N.Vector3(x, y, z);
 		internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
 	}

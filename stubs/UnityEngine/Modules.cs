@@ -203,7 +203,7 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position) { }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleToFit }
 
 	// There is no renderer: nothing is drawn.
 	public static class GUI
@@ -237,7 +237,7 @@ namespace UnityEngine
 			+ Math.Abs(pl.normal.y * bounds.extents.y) + Math.Abs(pl.normal.z * bounds.extents.z) >= 0);
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary }
 
 	public struct Touch
 	{
