@@ -109,12 +109,13 @@ namespace UnityEngine
 			foreach (var body in Object.FindObjectsOfType<Rigidbody>())
 				if (!body.isKinematic) body.transform.position += body.velocity * Time.deltaTime;
 			var cols = Colliders();
+			var bodied = cols.Select(c => c.GetComponent<Rigidbody>() != null).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null) continue;
+					if (!bodied[i] && !bodied[j]) continue;
 					if ((a.transform.position - b.transform.position).magnitude >= a.radius + b.radius) continue;
 					now.Add((a, b));
 					bool fresh = !touching.Contains((a, b));
