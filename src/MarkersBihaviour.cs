@@ -52,17 +52,15 @@ public class MarkersBihaviour : MonoBehaviour {
 			{
 				if (markBih.flagComplite) 
 				{
-					// Child markIter + 1 must exist here, so the last child of a route cannot
-					// itself be reached without an index error.
-					Arrow.instance.tar = markers [currMarker].GetChild (markIter + 1);
+					// Past the last child the route is switched off below.
+					if (markIter < markers [currMarker].transform.childCount - 1)
+						Arrow.instance.tar = markers [currMarker].GetChild (markIter + 1);
 					markers [currMarker].transform.GetChild (markIter).gameObject.SetActive (false);
 
-					// markIter stops at the last child, so the check below (markIter >=
-					// childCount) never becomes true and the route is not switched off here.
-					if (markIter < markers [currMarker].transform.childCount - 1)
-						markIter++;
+					markIter++;
 
-					markBih = markers [currMarker].transform.GetChild (markIter).GetComponent<MarkerBihaviour> ();
+					if (markIter < markers [currMarker].transform.childCount)
+						markBih = markers [currMarker].transform.GetChild (markIter).GetComponent<MarkerBihaviour> ();
 
 					if (markIter >= markers [currMarker].childCount) 
 					{
@@ -79,13 +77,14 @@ public class MarkersBihaviour : MonoBehaviour {
 			{
 				if(lastDist < 30)
 				{
-					Arrow.instance.tar = markers [currMarker].GetChild (markIter + 1);
+					if (markIter < markers [currMarker].transform.childCount - 1)
+						Arrow.instance.tar = markers [currMarker].GetChild (markIter + 1);
 					markers [currMarker].transform.GetChild (markIter).gameObject.SetActive (false);
 					
-					if (markIter < markers [currMarker].transform.childCount - 1)
-						markIter++;
+					markIter++;
 					
-					markBih = markers [currMarker].transform.GetChild (markIter).GetComponent<MarkerBihaviour> ();
+					if (markIter < markers [currMarker].transform.childCount)
+						markBih = markers [currMarker].transform.GetChild (markIter).GetComponent<MarkerBihaviour> ();
 	
 					if (markIter >= markers [currMarker].childCount) 
 					{
