@@ -89,6 +89,7 @@ public class PlayerCar : MonoBehaviour
         lastSpeed = rig.velocity.magnitude;
 
         carController = GetComponent<RCCCarControllerV2>();
+        antiRoll = carController.antiRoll;
 
         ChangeBusModel(); //включение текущей модели автобуса
     }
@@ -133,6 +134,7 @@ public class PlayerCar : MonoBehaviour
             {
                 carController.antiRoll = antiRoll;
                 resetRoll = false;
+                countResetRollFrames = 0;
             }
         }
 
