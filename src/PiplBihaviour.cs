@@ -120,9 +120,9 @@ public class PiplBihaviour : MonoBehaviour {
     {
         transform.Rotate(0, obstacleSteering * angularSpeed * Time.deltaTime, 0);
         transform.Translate(0, 0, speed * Time.deltaTime);
-        // Angle between facing and the target-to-self direction, scaled to 0..1 (0° gives 0, 180°
-        // gives 1).
-        steering = Vector2.Angle(new Vector2(transform.forward.x, transform.forward.z), new Vector2(transform.position.x - target.x, transform.position.z - target.z)) / 180;
+        // Signed angle from facing to the self-to-target direction, scaled to -1..1 (a target 90° to
+        // the right gives 0.5, turning right).
+        steering = -Vector2.SignedAngle(new Vector2(transform.forward.x, transform.forward.z), new Vector2(target.x - transform.position.x, target.z - transform.position.z)) / 180;
     }
 
     /// <summary>
