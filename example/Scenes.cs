@@ -36,7 +36,7 @@ public static class Scenes
 	static Button Btn(string name, Transform parent, UnityAction click, bool active = true)
 	{
 		var button = Obj(name, parent, active: active).AddComponent<Button>();
-		if (click != null) button.onClick.AddListener(click);
+		button.onClick.AddListener(click);
 		return button;
 	}
 
@@ -124,7 +124,6 @@ public static class Scenes
 		controller.textMoney = Label("Money", null, "0");
 		controller.crashPrice = 200;
 		timer.timeImage = Obj("Timer").AddComponent<Image>();
-		timer.currTime = 120;
 		timer.timeToAdd = 5;
 		car.pass = Label("Passengers", null);
 		car.hpbar = Obj("HP").AddComponent<Image>();
@@ -142,14 +141,14 @@ public static class Scenes
 		points.imageCurtain = Obj("Curtain").AddComponent<Image>();
 		points.imageCurtain.color = new Color(0, 0, 0, 0);
 
-		// The route panel; its arrays hold a tenth entry, which starts no route.
+		// The route panel.
 		var routes = points.objPanelLevels = Obj("Routes");
-		points.buttonsLavel = new Button[10];
-		points.imagesLavels = new Image[10];
-		for (int i = 0; i < 10; i++)
+		points.buttonsLavel = new Button[9];
+		points.imagesLavels = new Image[9];
+		for (int i = 0; i < 9; i++)
 		{
 			int route = i;
-			points.buttonsLavel[i] = Btn("Route" + i, routes.transform, i < 9 ? () => points.ChoiceButton(route) : (UnityAction)null, i < 9);
+			points.buttonsLavel[i] = Btn("Route" + i, routes.transform, () => points.ChoiceButton(route));
 			points.buttonsLavel[i].interactable = false;
 			points.imagesLavels[i] = Obj("Lock", points.buttonsLavel[i].transform).AddComponent<Image>();
 		}

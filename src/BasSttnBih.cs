@@ -83,6 +83,7 @@ public class BasSttnBih : MonoBehaviour {
 			foreach(PiplBihaviour bih in listPiple){
 				Destroy(bih.gameObject);
 			}
+			listPiple.Clear();
 		}else{
 			listPiple=new List<PiplBihaviour>();
 		}

@@ -67,11 +67,14 @@ public class LavelPointsBihaviour : MonoBehaviour {
         {
             imageCurtain.color = Color.Lerp(col1, col2, k);
             rig.velocity = Vector3.Lerp(rig.velocity, Vector3.zero, k);
-            // iterator becomes the next route index; both arrays need an entry at that index.
+            // iterator becomes the next route index; past the last route there is no button to unlock.
             iterator++;
             PlayerPrefs.SetInt("Lavel" + iterator, 1);
-            buttonsLavel[iterator].interactable = true;
-            imagesLavels[iterator].enabled = false;
+            if (iterator < buttonsLavel.Length)
+            {
+                buttonsLavel[iterator].interactable = true;
+                imagesLavels[iterator].enabled = false;
+            }
             state = 0;
             // The game stays frozen until ChoiceButton sets timeScale back to 1.
             Time.timeScale = 0;

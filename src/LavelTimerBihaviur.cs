@@ -47,8 +47,7 @@ public class LavelTimerBihaviur : MonoBehaviour {
         if (timeImage != null)
         {
             timeImage.fillAmount = 1f;
-            // The fill baseline is currTime at call time, so currTime must be set before calling.
-            this.startTime = currTime;
+            this.startTime = currTime = startTime;
             timerWork = true;
         }
     }

@@ -105,6 +105,7 @@ public class PiplBihaviour : MonoBehaviour {
                         if (timeWake > 20)
                         {
                             sttn.RemovePiple(this);
+                            PlayerCar.Instance.newPassengers.Remove(this);
                             Destroy(this.gameObject);
                         }
                     }

@@ -232,7 +232,7 @@ public class PlayerCar : MonoBehaviour
                     totalt.text = total.ToString();
 
                     //отдача денег
-                    PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + total);
+                    PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money", MagazinController.instance.startMoney) + total);
                 }
                 
                 gGame.instance.flag = true;

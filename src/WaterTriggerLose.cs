@@ -12,11 +12,11 @@ public class WaterTriggerLose : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider col) {
-		// Only a collider tagged exactly "Player" makes the player lose.
+		// Only a collider tagged exactly "Player" makes the player lose; anything else that falls in is destroyed.
 		if (col.tag == "Player") {
 			gGame.instance.Lose1 ();
 		} else {
-			Destroy (gameObject);
+			Destroy (col.gameObject);
 		}
 	}
 }

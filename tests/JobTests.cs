@@ -155,12 +155,21 @@ public class JobTests
 		Assert.True(Play.Shown("Win"));
 		Assert.Equal((riders * 20 + 400).ToString(), Play.Text("Earned"));
 		Assert.Equal("5", Play.Text("Penalty"));
-		Assert.Equal(riders * 20 + 395, PlayerPrefs.GetInt("money"));
+		Assert.Equal(1500 + riders * 20 + 395, PlayerPrefs.GetInt("money"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Lavel1"));
 		Program.Run("click Next");
 		Assert.Equal(1, LavelPointsBihaviour.instance.currentLevel);
 		Assert.False(Play.Shown("Routes"));
 		Assert.NotEmpty(Play.Station(0).listPiple);
+		// Winning the last route stops the game too, and Next wraps to the first.
+		Play.Fresh();
+		PlayerPrefs.SetInt("Lavel8", 1);
+		Program.Run("click Shop", "click Play", "click Route8");
+		for (int s = 0; s < 5; s++) Play.Stop("R8S" + s, s < 4);
+		Assert.True(Play.Shown("Win"));
+		Assert.Equal(0, Time.timeScale);
+		Program.Run("click Next");
+		Assert.Equal(0, LavelPointsBihaviour.instance.currentLevel);
 	}
 
 	[Fact]
@@ -200,6 +209,11 @@ public class JobTests
 	public void DrivingIntoTheWaterLosesTheRun()
 	{
 		Play.Route0();
+		// Anything else that falls in is gone, and the water stays.
+		var passenger = Play.Station(0).listPiple[0];
+		passenger.transform.position = Program.Find("Water").transform.position;
+		Program.Run("wait 0.1");
+		Assert.False(passenger);
 		Program.Run("goto R1S4", "speed 10", "wait 2");
 		Assert.False(Play.Shown("Lose"));
 		Program.Run("wait 2");

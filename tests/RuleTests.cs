@@ -34,6 +34,7 @@ public class RuleTests
 		for (int i = 0; i < 9; i++) Program.Run("goto R0S0", "speed 3", "wait 2.5");
 		Assert.Empty(station.listPiple);
 		Assert.All(waiting, p => Assert.False(p));
+		Assert.Equal("0", Play.Text("Passengers"));
 	}
 
 	[Fact]
@@ -42,7 +43,10 @@ public class RuleTests
 		Play.Route0();
 		Play.Station(2).ReactionOn();
 		Play.Station(3).ReactionOn();
+		// Filled again, a station holds only the new passengers.
+		Play.Station(0).ReactionOn();
 		Program.Run("wait 0.1");
+		Assert.All(Play.Station(0).listPiple, p => Assert.True(p));
 		Assert.All(Play.Station(0).listPiple, p => Assert.InRange(p.destinationStation, 1, 2));
 		Assert.All(Play.Station(2).listPiple, p => Assert.Equal(1, p.destinationStation));
 		Assert.All(Play.Station(3).listPiple, p => Assert.Equal(0, p.destinationStation));
