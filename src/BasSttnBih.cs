@@ -18,11 +18,11 @@ public class BasSttnBih : MonoBehaviour {
 		
 	}
 	PiplBihaviour CreatePiple(Transform pos){
-		GameObject[] gbPame=StorageBihaviour.instance.prefsPiple;
-		GameObject createPiple=(GameObject)Instantiate(gbPame[Random.Range(0,gbPame.Length)],pos.position,pos.rotation);
-		PiplBihaviour bPame=createPiple.GetComponent<PiplBihaviour>();
-		bPame.sttn=this;
-		return bPame;
+		GameObject[] prefsPiple=StorageBihaviour.instance.prefsPiple;
+		GameObject createPiple=Instantiate(prefsPiple[Random.Range(0,prefsPiple.Length)],pos.position,pos.rotation);
+		PiplBihaviour piple=createPiple.GetComponent<PiplBihaviour>();
+		piple.sttn=this;
+		return piple;
 	}
 	public void RemovePiple(PiplBihaviour bih){
 		PlayerCar.Instance.newPassengers.Add(bih);
