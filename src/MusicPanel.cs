@@ -13,7 +13,7 @@ public class MusicPanel : MonoBehaviour {
     /// Assigning this to button.onClick replaces the button's existing listeners. Each toggle swaps
     /// in the opposite handler.
     /// </summary>
-    Button.ButtonClickedEvent b = new Button.ButtonClickedEvent();
+    Button.ButtonClickedEvent clickEvent = new Button.ButtonClickedEvent();
     public Button button;
 
     void Start ()
@@ -37,17 +37,17 @@ public class MusicPanel : MonoBehaviour {
     {
         down = true;
         up = false;
-        b.AddListener(MoveUp);
-        b.RemoveListener(Movedown);
-        button.onClick = b;
+        clickEvent.AddListener(MoveUp);
+        clickEvent.RemoveListener(Movedown);
+        button.onClick = clickEvent;
     }
 
     public void MoveUp()
     {
         down = false;
         up = true;
-        b.AddListener(Movedown);
-        b.RemoveListener(MoveUp);
-        button.onClick = b;
+        clickEvent.AddListener(Movedown);
+        clickEvent.RemoveListener(MoveUp);
+        button.onClick = clickEvent;
     }
 }

@@ -6,7 +6,7 @@ public class WorldInit : MonoBehaviour {
 	public GameObject[] prefabs;
 	private float timer;
 	private bool flag = true;
-	private int i;
+	private int iterPrefab;
 
 	IEnumerator open() {
 
@@ -16,19 +16,19 @@ public class WorldInit : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		i = 0;
+		iterPrefab = 0;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		timer -= Time.deltaTime;
 		if (flag && (timer < 0)) {
-			if (i < prefabs.Length) {
-				Instantiate (prefabs [i]);
+			if (iterPrefab < prefabs.Length) {
+				Instantiate (prefabs [iterPrefab]);
 				// Adding, not resetting, carries frame overshoot forward; at most one piece spawns
 				// per frame.
 				timer += .05f;
-				i++;
+				iterPrefab++;
 			} else {
 				flag = false;
 			}
