@@ -163,7 +163,7 @@ public class PiplBihaviour : MonoBehaviour {
 
     IEnumerator CheckObstacles()
     {
-        for (float duration = 0f; true; duration += 0.05f)
+        while (true)
         {
             obstacleSteering = Steering();
             yield return new WaitForSeconds(0.05f);
@@ -176,7 +176,7 @@ public class PiplBihaviour : MonoBehaviour {
     /// </summary>
     IEnumerator CheckVisible()
     {
-        for (float duration = 0f; true; duration += 0.33f)
+        while (true)
         {
             if (IsVisibleFrom() == false)
             {
